@@ -1,0 +1,31 @@
+using System.Web;
+using System.Web.Configuration;
+using System.Web.Security;
+using Jalmerel.Federation.Util;
+using Jalmerel.Federation.Configuration;
+using Jalmerel.Federation.Context;
+using Jalmerel.Federation.SSO;
+using System.Web.UI.WebControls;
+using System.Web.SessionState;
+using Jalmerel.Federation.Diagnostics;
+using Jalmerel.Federation.EntLib.Logging;
+using Jalmerel.Federation.Embed;
+
+namespace Jalmerel.Federation.IdentityProvider.Context {
+    /// <summary>
+    /// Thin holder that builds one EmbedFromPortal per context at construction.
+    /// </summary>
+    public class EmbedContext {
+        private EmbedFromPortal portal = null;
+
+        public EmbedContext(FederationContext context) {
+            portal = new EmbedFromPortal(context);
+        }
+
+        public EmbedFromPortal Portal {
+            get {
+                return portal;
+            }
+        }
+    }
+}
