@@ -1,14 +1,11 @@
 using System.Web;
 using System.Web.Configuration;
 using System.Web.Security;
-using Jalmerel.Federation.Util;
 using Jalmerel.Federation.Configuration;
 using Jalmerel.Federation.Context;
-using Jalmerel.Federation.SSO;
 using System.Web.UI.WebControls;
 using System.Web.SessionState;
 using Jalmerel.Federation.Diagnostics;
-using Jalmerel.Federation.EntLib.Logging;
 using Jalmerel.Federation.Embed;
 
 namespace Jalmerel.Federation.IdentityProvider.Context {

@@ -336,7 +336,6 @@ namespace Jalmerel.Federation.ServiceProvider.FederationIdentityService {
     using System;
     
     
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.ServiceModel.ServiceContractAttribute(ConfigurationName="FederationIdentityService.IIdentityService")]
     public interface IIdentityService {
