@@ -44,11 +44,11 @@ namespace Jalmerel.Federation.Example
                 Console.WriteLine("No address info came back");
                 return 1;
             }
-            foreach (var property in typeof(ICPRAddressInfo).GetProperties())
+            // The record's own properties: besides ICPRAddressInfo's, BYGDENAVN and MunicipalityId.
+            foreach (var property in info.GetType().GetProperties())
             {
                 Console.WriteLine("{0}: {1}", property.Name, property.GetValue(info));
             }
-            Console.WriteLine("MunicipalityId: {0}", ((Jalmerel.Federation.IdentityProvider.Entities.CPRAddressInfo)info).MunicipalityId);
             return 0;
         }
     }
