@@ -1,6 +1,4 @@
 using System;
-using System.IO;
-using System.Xml;
 using Jalmerel.Federation.IdentityProvider.CPRAddressInfoProviders;
 using Jalmerel.Federation.IdentityProvider.Entities;
 using Jalmerel.Federation.IdentityProvider.Factories;
@@ -35,7 +33,7 @@ namespace Jalmerel.Federation.Tests
         [Fact]
         public void NoServiceGivesNull()
         {
-            Assert.Null(Lookup("0101804321", "endpoint=http://127.0.0.1:1/CPR.asmx"));
+            Assert.Null(Lookup("0101804321", "endpoint:SKATAddressInfoService.CPRSoap=http://127.0.0.1:1/CPR.asmx"));
         }
 
         [Theory]
@@ -54,7 +52,7 @@ namespace Jalmerel.Federation.Tests
         public void KomNavnIsResolvedFromTheMunicipalityList(string list, string komKod, string komNavn)
         {
             string setting = "Jalmerel.Federation.CPRAddressInfo.MunicipalityList" + (list == null ? "" : "=" + list);
-            Assert.Equal(komNavn, Run(kod => new CPRAddressInfo { KOMKOD = kod }.KOMNAVN, komKod, setting));
+            Assert.Equal(komNavn, ConfiguredDomain.Run(kod => new CPRAddressInfo { KOMKOD = kod }.KOMNAVN, komKod, setting));
         }
 
         [Theory]
@@ -79,60 +77,7 @@ namespace Jalmerel.Federation.Tests
 
         private static CPRAddressInfo Lookup(string cpr, params string[] changes)
         {
-            return (CPRAddressInfo)Run(c => CPRAddressInfoFactory.Instance.GetAddressInfo(c), cpr, changes);
-        }
-
-        /// <summary>
-        /// Runs call(arg) in a new AppDomain whose config file is this one's with changes: "key=value" sets
-        /// an appSetting, "key" removes it, "endpoint=address" moves the tax service endpoint. (Under Mono
-        /// appSettings are read-only and built anew on each read, so they can't be changed in-process.)
-        /// </summary>
-        private static object Run(Func<string, object> call, string arg, params string[] changes)
-        {
-            XmlDocument config = new XmlDocument();
-            config.Load(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
-            foreach (string change in changes)
-            {
-                string[] pair = change.Split(new[] { '=' }, 2);
-                if (pair[0] == "endpoint")
-                {
-                    ((XmlElement)config.SelectSingleNode("//client/endpoint")).SetAttribute("address", pair[1]);
-                    continue;
-                }
-                XmlNode settings = config.SelectSingleNode("//appSettings");
-                foreach (XmlNode old in settings.SelectNodes("add[@key='" + pair[0] + "']"))
-                {
-                    settings.RemoveChild(old);
-                }
-                if (pair.Length > 1)
-                {
-                    XmlElement add = config.CreateElement("add");
-                    add.SetAttribute("key", pair[0]);
-                    add.SetAttribute("value", pair[1]);
-                    settings.AppendChild(add);
-                }
-            }
-            string file = Path.GetTempFileName();
-            config.Save(file);
-            AppDomain domain = AppDomain.CreateDomain("AddressInfoTests", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = file });
-            try
-            {
-                domain.SetData("call", call);
-                domain.SetData("arg", arg);
-                domain.DoCallBack(Invoke);
-                return domain.GetData("result");
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-                File.Delete(file);
-            }
-        }
-
-        private static void Invoke()
-        {
-            AppDomain domain = AppDomain.CurrentDomain;
-            domain.SetData("result", ((Func<string, object>)domain.GetData("call"))((string)domain.GetData("arg")));
+            return (CPRAddressInfo)ConfiguredDomain.Run(c => CPRAddressInfoFactory.Instance.GetAddressInfo(c), cpr, changes);
         }
     }
 }
