@@ -20,11 +20,14 @@ install_missing() {
 }
 
 IDP_WEB="$ROOT/002_JalmerelFederationIdentityProvid/web"
+SP_WEB="$ROOT/003_JalmerelFederationServiceProvide/example"
 
 build() {
     dotnet build "$ROOT/Security.sln" -nologo -clp:ErrorsOnly || return 1
     mkdir -p "$IDP_WEB/bin"
     cp "$ROOT"/002_JalmerelFederationIdentityProvid/bin/Debug/net48/*.dll "$IDP_WEB/bin/"
+    mkdir -p "$SP_WEB/bin"
+    cp "$ROOT"/003_JalmerelFederationServiceProvide/bin/Debug/net48/*.dll "$SP_WEB/bin/"
 }
 
 # wait_for URL: waits until the URL answers with a status below 500
@@ -45,9 +48,10 @@ stop_pid() {
     fi
 }
 
-# start_site NAME PORT FOLDER: a Mono FastCGI server for the ASP.NET site in FOLDER, behind nginx on PORT
+# start_site NAME PORT FOLDER: a Mono FastCGI server for the ASP.NET site in FOLDER, behind nginx on PORT;
+# FOLDER is its working directory, which relative file paths in the site's settings start from
 start_site() {
-    nohup fastcgi-mono-server4 /applications=/:"$3" /socket=tcp:127.0.0.1:$(($2 + 1000)) \
+    (cd "$3" && exec nohup fastcgi-mono-server4 /applications=/:"$3" /socket=tcp:127.0.0.1:$(($2 + 1000))) \
         >"$RUN/$1.log" 2>&1 &
     echo $! >"$RUN/$1.pid"
     cat >"$RUN/nginx-$1.conf" <<CONF
@@ -142,9 +146,12 @@ start_all() {
     start_postgres || return 1
     start_taxservice || return 1
     start_site idp 8081 "$IDP_WEB"
+    start_site sp 8082 "$SP_WEB"
     start_nginx || return 1
     wait_for http://127.0.0.1:8081/Default.aspx || return 1
     echo "IdP site: http://127.0.0.1:8081/Default.aspx"
+    wait_for http://127.0.0.1:8082/Default.aspx || return 1
+    echo "SP example site: http://127.0.0.1:8082/Default.aspx"
 }
 
 stop_all() {
@@ -152,6 +159,7 @@ stop_all() {
     stop_taxservice
     stop_nginx
     stop_pid idp
+    stop_pid sp
 }
 
 case "${1:-start}" in

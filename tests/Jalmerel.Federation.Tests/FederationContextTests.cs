@@ -13,7 +13,7 @@ namespace Jalmerel.Federation.Tests
         [InlineData("example.org", false)]
         public void PortalHostsAreValidReferrers(string host, bool valid)
         {
-            Assert.Equal(valid, new FederationContext().IsValidReferrer(host));
+            Assert.Equal(valid, ConfiguredDomain.Run(referrer => new FederationContext().IsValidReferrer(referrer), host, "Federation.Portal.CookieDomain=.portal.test"));
         }
     }
 }

@@ -129,7 +129,7 @@ namespace Jalmerel.Federation.ServiceProvider.UI.Header
             {
                 // A missing file becomes an error heading that is cached like a real template, so
                 // the header keeps showing it until the instance is recreated.
-                return string.Format("<h2>Error: Header Template file with the path: \"{0}\" could not be found (you can also use the app-setting \"ServiceProvider.HeaderBuilder.HeaderTemplatePath\" to define a custom path)</h2>", HeaderTemplatePath);
+                return string.Format("<h2>Error: Header Template file with the path: \"{0}\" could not be found (you can also use the app-setting \"ServiceProvider.HeaderBuilder.HeaderTemplatePath\" to define a custom path)</h2>", headerTemplatePath);
             }
             return File.ReadAllText(headerTemplatePath, Encoding.UTF8);
         }

@@ -175,8 +175,8 @@ namespace Jalmerel.Federation.ServiceProvider.UI.Webcontrols.Diagnostics
         {
             SortedList<string, string> currentBuildFolderFiles = new SortedList<string, string>();
 
-            // The lower-cased remainder after this path is the key, matching the expected names
-            // such as "\js\script.js".
+            // The lower-cased remainder after this path, with backslash separators, is the key,
+            // matching the expected names such as "\js\script.js".
             var buildFolderServerPath = this.MapPathSecure("/build");
 
             //Just iterate from here
@@ -188,7 +188,7 @@ namespace Jalmerel.Federation.ServiceProvider.UI.Webcontrols.Diagnostics
                 foreach (var buildFolderFile in buildFolderFiles)
                 {
                     //Make sure everythins is lower case including the name for comparison
-                    var localFullname = buildFolderFile.FullName.Substring(buildFolderServerPath.Length).ToLower().Trim();
+                    var localFullname = buildFolderFile.FullName.Substring(buildFolderServerPath.Length).ToLower().Trim().Replace(Path.DirectorySeparatorChar, '\\');
                     // Sizes are compared as strings, so the expected values must be plain decimal
                     // byte counts.
                     currentBuildFolderFiles.Add(localFullname, buildFolderFile.Length.ToString());
