@@ -1,6 +1,7 @@
 using System.IO;
 using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace Jalmerel.Federation.Tests
 {
@@ -14,6 +15,17 @@ namespace Jalmerel.Federation.Tests
         public string SetCookie;
         public string ContentType;
         public string Body;
+
+        /// <summary>
+        /// The federation cookie that the response sets, "name=token", or empty
+        /// </summary>
+        public string FederationCookie
+        {
+            get
+            {
+                return Regex.Match(SetCookie, "JalmerelFederation=[^;]+").Value;
+            }
+        }
 
         public static Http Request(string url, string cookie = null, string referer = null, string form = null)
         {

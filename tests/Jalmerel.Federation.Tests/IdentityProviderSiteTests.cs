@@ -1,7 +1,6 @@
 using System;
 using System.Net;
 using System.ServiceModel;
-using System.Text.RegularExpressions;
 using Jalmerel.Federation.ServiceProvider.FederationIdentityService;
 using Xunit;
 
@@ -21,7 +20,7 @@ namespace Jalmerel.Federation.Tests
         /// </summary>
         private static string SignIn()
         {
-            return Regex.Match(Http.Request(Site + "/Login.aspx").SetCookie, "JalmerelFederation=[^;]+").Value;
+            return Http.Request(Site + "/Login.aspx").FederationCookie;
         }
 
         private static IdentityServiceClient Client(string service)

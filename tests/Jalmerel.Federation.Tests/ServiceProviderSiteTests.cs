@@ -26,7 +26,7 @@ namespace Jalmerel.Federation.Tests
         {
             Http signIn = Http.Request("http://127.0.0.1:8081/Login.aspx?returnurl=" + EncodedPage);
             Assert.Equal(Page, signIn.Location);
-            string cookie = Regex.Match(signIn.SetCookie, "JalmerelFederation=[^;]+").Value;
+            string cookie = signIn.FederationCookie;
             Assert.Equal("Anders And;010101-0000;;", User(Http.Request(Page, cookie)));
         }
 
