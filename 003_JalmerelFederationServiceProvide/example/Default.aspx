@@ -54,7 +54,7 @@
     <form id="form" runat="server">
         <sp:BreadcrumbStepList ID="StepList" runat="server" EnablePostbackEvents="true" OnBreadcrumbStepSelected="StepList_Selected" />
         <p>Valgt: <span id="selectedstep"><%= Server.HtmlEncode(SelectedStep) %></span></p>
-        <sp:Status ID="Status" runat="server" />
+        <sp:Status ID="Status" runat="server" EnableFileWatcher="true" />
     </form>
 </body>
 </html>

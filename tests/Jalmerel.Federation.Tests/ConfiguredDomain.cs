@@ -11,7 +11,9 @@ namespace Jalmerel.Federation.Tests
     {
         /// <summary>
         /// Runs call(arg) in a new AppDomain whose config file is this one's with changes: "key=value" sets
-        /// an appSetting, "key" removes it, "endpoint:NAME=address" moves the client endpoint NAME. (Under Mono
+        /// an appSetting, "key" removes it, "endpoint:NAME=address" moves the client endpoint NAME,
+        /// "connection:NAME=text" sets the connection string NAME. The file is a Web.config alone in its folder,
+        /// so that the call can make the domain a web application's there. (Under Mono
         /// appSettings are read-only and built anew on each read, so they can't be changed in-process.)
         /// </summary>
         public static object Run(Func<string, object> call, string arg, params string[] changes)
@@ -24,6 +26,11 @@ namespace Jalmerel.Federation.Tests
                 if (pair[0].StartsWith("endpoint:"))
                 {
                     ((XmlElement)config.SelectSingleNode("//client/endpoint[@name='" + pair[0].Substring(9) + "']")).SetAttribute("address", pair[1]);
+                    continue;
+                }
+                if (pair[0].StartsWith("connection:"))
+                {
+                    ((XmlElement)config.SelectSingleNode("//connectionStrings/add[@name='" + pair[0].Substring(11) + "']")).SetAttribute("connectionString", pair[1]);
                     continue;
                 }
                 XmlNode settings = config.SelectSingleNode("//appSettings");
@@ -39,7 +46,9 @@ namespace Jalmerel.Federation.Tests
                     settings.AppendChild(add);
                 }
             }
-            string file = Path.GetTempFileName();
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            string file = Path.Combine(folder, "Web.config");
+            Directory.CreateDirectory(folder);
             config.Save(file);
             AppDomain domain = AppDomain.CreateDomain("ConfiguredDomain", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = file });
             try
@@ -52,7 +61,7 @@ namespace Jalmerel.Federation.Tests
             finally
             {
                 AppDomain.Unload(domain);
-                File.Delete(file);
+                Directory.Delete(folder, true);
             }
         }
 

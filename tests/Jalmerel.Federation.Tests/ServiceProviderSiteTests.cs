@@ -1,6 +1,11 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Net;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using System.Web;
+using Jalmerel.Federation.ServiceProvider.Context;
 using Jalmerel.Federation.ServiceProvider.UserResolver;
 using Xunit;
 
@@ -8,7 +13,8 @@ namespace Jalmerel.Federation.Tests
 {
     /// <summary>
     /// The SP example site on 127.0.0.1:8082 against the IdP site on 127.0.0.1:8081 (start.sh starts both):
-    /// the current user, sign in and out, the header, the step list's postback and the status.
+    /// the current user, sign in and out, the header, the step list's postback and the status; and, in this
+    /// process through a relay on 127.0.0.1:8084, the current user when a GetUser call fails.
     /// </summary>
     public class ServiceProviderSiteTests
     {
@@ -28,6 +34,70 @@ namespace Jalmerel.Federation.Tests
             Assert.Equal(Page, signIn.Location);
             string cookie = signIn.FederationCookie;
             Assert.Equal("Anders And;010101-0000;;", User(Http.Request(Page, cookie)));
+        }
+
+        /// <summary>
+        /// Passes each call on to the IdP's identity service, but answers the first GetUser with an error
+        /// </summary>
+        private static void RelayFailingFirstGetUser(HttpListener relay)
+        {
+            bool failed = false;
+            while (true)
+            {
+                HttpListenerContext call;
+                try
+                {
+                    call = relay.GetContext();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+                byte[] body = new BinaryReader(call.Request.InputStream).ReadBytes((int)call.Request.ContentLength64);
+                string action = call.Request.Headers["SOAPAction"];
+                if (!failed && action.Contains("GetUser"))
+                {
+                    failed = true;
+                    call.Response.StatusCode = 503;
+                    call.Response.Close();
+                    continue;
+                }
+                using (WebClient client = new WebClient())
+                {
+                    client.Headers["Content-Type"] = call.Request.ContentType;
+                    client.Headers["SOAPAction"] = action;
+                    byte[] reply = client.UploadData("http://127.0.0.1:8081" + call.Request.RawUrl, body);
+                    call.Response.ContentType = client.ResponseHeaders["Content-Type"];
+                    call.Response.Close(reply, false);
+                }
+            }
+        }
+
+        private static object CurrentUserTwice(string token)
+        {
+            // Under Mono a hand-made HttpContext reads the config as a web application's, and cookies need one:
+            // this domain's config file, ConfiguredDomain's Web.config, becomes its application's
+            AppDomain domain = AppDomain.CurrentDomain;
+            domain.SetData(".appVPath", "/");
+            domain.SetData(".appPath", Path.GetDirectoryName(domain.SetupInformation.ConfigurationFile) + "/");
+            domain.SetData(".:!MonoAspNetHostedApp!:.", "yes");
+            HttpContext.Current = new HttpContext(new HttpRequest(string.Empty, Page, string.Empty), new HttpResponse(new StringWriter()));
+            HttpContext.Current.Request.Cookies.Add(new HttpCookie("JalmerelFederation", token));
+            string first = ServiceProviderContext.Instance.Users.CurrentUser.Name;
+            return first + ";" + ServiceProviderContext.Instance.Users.CurrentUser.Name;
+        }
+
+        [Fact]
+        public void AFailedGetUserGivesAnonymusForThatCallOnly()
+        {
+            string token = Http.Request("http://127.0.0.1:8081/Login.aspx").FederationCookie.Split('=')[1];
+            using (HttpListener relay = new HttpListener())
+            {
+                relay.Prefixes.Add("http://127.0.0.1:8084/");
+                relay.Start();
+                Task.Run(() => RelayFailingFirstGetUser(relay));
+                Assert.Equal("Anonymus;Anders And", ConfiguredDomain.Run(CurrentUserTwice, token, "endpoint:FederationIdentityService.IIdentityService=http://127.0.0.1:8084/IdentityService.svc"));
+            }
         }
 
         [Fact]

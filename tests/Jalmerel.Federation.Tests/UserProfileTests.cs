@@ -3,8 +3,10 @@ using System.Data.Common;
 using System.Diagnostics;
 using System.IO;
 using System.Runtime.CompilerServices;
+using System.Xml;
 using Jalmerel.Federation.Data.UserProfile;
 using Jalmerel.Federation.Data.UserProfile.Providers;
+using Jalmerel.Federation.Data.UserProfile.Providers.Sql;
 using Jalmerel.Federation.Data.UserProfile.Providers.Sql.Entity;
 using Xunit;
 
@@ -94,6 +96,22 @@ namespace Jalmerel.Federation.Tests
         }
 
         [Fact]
+        public void SqlCreateWithoutTheDatabaseIsAnError()
+        {
+            Assert.Equal("error", ConfiguredDomain.Run(pid =>
+            {
+                try
+                {
+                    return new FederationUserProfileProviderSql().CreateProfileFromPid(pid).FederationPid;
+                }
+                catch (Exception)
+                {
+                    return "error";
+                }
+            }, NewPid(), "connection:FederationUserProfileDataEntityClient=metadata=res://Jalmerel.Federation.Data.UserProfile/FederationUserProfileData.csdl|res://Jalmerel.Federation.Data.UserProfile/FederationUserProfileData.ssdl|res://Jalmerel.Federation.Data.UserProfile/FederationUserProfileData.msl;provider=Npgsql;provider connection string=\"Host=127.0.0.1;Port=1;Database=federation;Username=federation;Password=federation\""));
+        }
+
+        [Fact]
         public void XmlFileKeepsTheHashAndFindsThePidAgain()
         {
             string dataFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "App_Data");
@@ -105,6 +123,22 @@ namespace Jalmerel.Federation.Tests
             Assert.Contains(first, file);
             Assert.DoesNotContain(pid, file);
             Assert.Equal(first, new FederationUserProfileProviderXml().GetProfileFromPid(pid).FederationPid);
+        }
+
+        [Fact]
+        public void XmlFileThatCannotBeReadIsAnError()
+        {
+            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "App_Data", "FederationUserProfileProviderXml.xml");
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllText(file, "<ProfileList>");
+            try
+            {
+                Assert.ThrowsAny<XmlException>(() => new FederationUserProfileProviderXml().GetOrCreateProfileFromPid(NewPid()));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
 
         [Fact]

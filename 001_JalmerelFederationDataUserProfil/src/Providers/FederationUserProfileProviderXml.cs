@@ -109,9 +109,10 @@ namespace Jalmerel.Federation.Data.UserProfile.Providers
                 }
                 catch (Exception ex)
                 {
-                    // Any failure is logged and swallowed, and the caller receives an empty string
-                    // as the profile id.
+                    // Any failure is logged and rethrown, so the caller never receives an empty
+                    // profile id.
                     LogManager.Instance.Error(string.Format("FederationUserProfileProviderXml Failed to retreive Pid: {0}", ex.ToString()), this);
+                    throw;
                 }
             }
 

@@ -36,7 +36,9 @@ namespace Jalmerel.Federation.IdentityProvider.CPRAddressInfoProviders {
 		        } else {
                     info = client.GetCprAddressInfo_Test(username, password, cpr);
 		        }
+		        client.Close();
 		    } catch (Exception ex) {
+		        client.Abort();
 		    	var message = string.Format("Jalmerel.Federation.IdentityProvider.CPRAddressInfoProviders.SKATAddressInfoProvider was unable to call GetCprAddressInfo: {0}", ex.ToString());
 		        LogManager.Instance.Error(message, this);
 		    }

@@ -38,7 +38,7 @@ namespace Jalmerel.Federation.ServiceProvider.Configuration
 			{
 				System.Collections.Generic.List<string> referrers = new System.Collections.Generic.List<string>();
 				string[] temp = GetAppSetting("Security.Federation.AllowedReferrers", string.Empty).Split(new char[] { ',' });
-				foreach (string referrer in temp)
+				foreach (string referrer in temp.Select(r => r.Trim()))
 				{
 					if(!string.IsNullOrEmpty(referrer) && !referrers.Contains(referrer)) referrers.Add(referrer);
 				}

@@ -62,6 +62,7 @@ namespace Jalmerel.Federation.ServiceProvider.Context
 						catch(Exception ex)
 						{
 							LogManager.Instance.Error("Failed to GetUser - " + ex.ToString(), this);
+							return GetAnonymousUser();
 						}
 					}
 					if(result != null)

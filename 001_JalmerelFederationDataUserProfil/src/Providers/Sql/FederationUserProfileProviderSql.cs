@@ -65,13 +65,12 @@ namespace Jalmerel.Federation.Data.UserProfile.Providers.Sql
             }
             catch (Exception ex)
             {
-                // Failures are logged and not rethrown; if the lookup itself threw, userData is
-                // still the blank entity made before the try.
+                // Failures are logged and rethrown, so a blank or unsaved entity is never
+                // returned.
                 LogManager.Instance.Error(string.Format("Error creating profile from Pid: {0} \n {1}", externalPid, ex.ToString()), this);
+                throw;
             }
 
-            // A blank or unsaved entity has a null FederationPid, and converting it gives an empty
-            // string rather than an exception.
             FederationUserProfile profile = ConvertDataToProfile(userData);
 
             return profile;

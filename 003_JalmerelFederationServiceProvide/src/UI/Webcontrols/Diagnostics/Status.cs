@@ -144,20 +144,22 @@ namespace Jalmerel.Federation.ServiceProvider.UI.Webcontrols.Diagnostics
 
             // Scanned once and cached statically; without the watcher the cache is not reset until
             // the application restarts.
+            SortedList<string, string> currentBuildFolderFiles;
             lock (currentBuildFolderFilesLock)
             {
                 if (CurrenBuildFolderFiles == null)
                 {
                     CurrenBuildFolderFiles = GetCurrentBuildFolderFiles();
                 }
+                currentBuildFolderFiles = CurrenBuildFolderFiles;
             }
 
             foreach (var expectedFileName in expectionFromQs.AllKeys)
             {
-                // The dictionary is read outside the lock; a watcher event may set the field to
-                // null while this loop is running.
-                var inCurrent = CurrenBuildFolderFiles.ContainsKey(expectedFileName);
-                var isExpectedLength = inCurrent && CurrenBuildFolderFiles[expectedFileName].Equals(expectionFromQs[expectedFileName]);
+                // The list taken under the lock is read, so a watcher event that resets the field
+                // while this loop is running does not affect it.
+                var inCurrent = currentBuildFolderFiles.ContainsKey(expectedFileName);
+                var isExpectedLength = inCurrent && currentBuildFolderFiles[expectedFileName].Equals(expectionFromQs[expectedFileName]);
 
                 // Every mismatch is logged, but the status stays a single "Failed" entry.
                 if(!(inCurrent && isExpectedLength))
@@ -165,7 +167,7 @@ namespace Jalmerel.Federation.ServiceProvider.UI.Webcontrols.Diagnostics
                     //Mismatch
                     statusvalue = "Failed";
 
-                    LogManager.Instance.Error(string.Format("APIStatus-BuildFolderFileInvalid: {0} [{1}]",expectedFileName, inCurrent ? string.Format("{0} != {1}", CurrenBuildFolderFiles[expectedFileName], expectionFromQs[expectedFileName]) : "NotFound"), this);
+                    LogManager.Instance.Error(string.Format("APIStatus-BuildFolderFileInvalid: {0} [{1}]",expectedFileName, inCurrent ? string.Format("{0} != {1}", currentBuildFolderFiles[expectedFileName], expectionFromQs[expectedFileName]) : "NotFound"), this);
                 }
             }
             statusList.Add(statuskey, statusvalue);
@@ -196,14 +198,13 @@ namespace Jalmerel.Federation.ServiceProvider.UI.Webcontrols.Diagnostics
             }
 
             // The static watcher is created only on the first scan that has the flag on, and only
-            // when no watcher exists yet.
-            if (EnableFileWatcher)
+            // when no watcher exists yet and /build exists, since a FileSystemWatcher needs an
+            // existing folder.
+            if (EnableFileWatcher && buildFolder.Exists)
             {
                 //Watch for changes in this folder (the server path)
                 if (buildFolderFileWatcher == null)
                 {
-                    // Throws if /build does not exist, since a FileSystemWatcher needs an existing
-                    // folder.
                     buildFolderFileWatcher = new FileSystemWatcher(buildFolderServerPath);
                     buildFolderFileWatcher.IncludeSubdirectories = true;
                     buildFolderFileWatcher.Filter = "*.*";
