@@ -19,15 +19,15 @@ install_missing() {
     fi
 }
 
-IDP_WEB="$ROOT/002_JalmerelFederationIdentityProvid/web"
-SP_WEB="$ROOT/003_JalmerelFederationServiceProvide/example"
+IDP_WEB="$ROOT/Jalmerel.Federation.IdentityProvider/web"
+SP_WEB="$ROOT/Jalmerel.Federation.ServiceProvider/example"
 
 build() {
     dotnet build "$ROOT/Security.sln" -nologo -clp:ErrorsOnly || return 1
     mkdir -p "$IDP_WEB/bin"
-    cp "$ROOT"/002_JalmerelFederationIdentityProvid/bin/Debug/net48/*.dll "$IDP_WEB/bin/"
+    cp "$ROOT"/Jalmerel.Federation.IdentityProvider/bin/Debug/net48/*.dll "$IDP_WEB/bin/"
     mkdir -p "$SP_WEB/bin"
-    cp "$ROOT"/003_JalmerelFederationServiceProvide/bin/Debug/net48/*.dll "$SP_WEB/bin/"
+    cp "$ROOT"/Jalmerel.Federation.ServiceProvider/bin/Debug/net48/*.dll "$SP_WEB/bin/"
 }
 
 # wait_for URL: waits until the URL answers with a status below 500
@@ -115,7 +115,7 @@ start_postgres() {
     [ "$("${admin[@]}" -c "SELECT 1 FROM pg_database WHERE datname = '$PG_DB'")" = 1 ] ||
         "${admin[@]}" -c "CREATE DATABASE $PG_DB OWNER $PG_USER" || return 1
     PGPASSWORD="$PG_PASSWORD" PGOPTIONS='-c client_min_messages=warning' psql -q -v ON_ERROR_STOP=1 \
-        -h 127.0.0.1 -U "$PG_USER" -d "$PG_DB" -f "$ROOT/001_JalmerelFederationDataUserProfil/Model/FederationUserProfileData.sql" || return 1
+        -h 127.0.0.1 -U "$PG_USER" -d "$PG_DB" -f "$ROOT/Jalmerel.Federation.Data.UserProfile/Model/FederationUserProfileData.sql" || return 1
     echo "PostgreSQL: 127.0.0.1:5432, database $PG_DB"
 }
 
