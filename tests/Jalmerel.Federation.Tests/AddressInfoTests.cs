@@ -7,7 +7,7 @@ using Xunit;
 namespace Jalmerel.Federation.Tests
 {
     /// <summary>
-    /// The CPR address job: CPRAddressInfoFactory with SKATAddressInfoProvider against the tax service
+    /// The CPR address lookup: CPRAddressInfoFactory with SKATAddressInfoProvider against the tax service
     /// stand-in on 127.0.0.1:8083 (start.sh starts it), the address record's rules, and the dummy provider.
     /// </summary>
     public class AddressInfoTests

@@ -21,7 +21,7 @@ namespace System.Runtime.CompilerServices
 namespace Jalmerel.Federation.Tests
 {
     /// <summary>
-    /// The profile job: the Sql provider through the factory against PostgreSQL (started by start.sh),
+    /// Profiles: the Sql provider through the factory against PostgreSQL (started by start.sh),
     /// the Xml provider's file and the Dummy provider's hash.
     /// </summary>
     public class UserProfileTests

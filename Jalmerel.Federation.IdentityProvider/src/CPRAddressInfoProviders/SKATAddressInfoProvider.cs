@@ -58,24 +58,24 @@ namespace Jalmerel.Federation.IdentityProvider.CPRAddressInfoProviders {
 
 			// CPR is taken from the request, not from the reply.
 			result.CPR = cpr;
-			result.BNR = this.StringvalueOrEmpty(info.BNR);
-			result.HUSNR = this.StringvalueOrEmpty(info.HUSNR);
-			result.KOMKOD = this.StringvalueOrEmpty(info.KOMKOD);
-			result.POSTDISTTXT = this.StringvalueOrEmpty(info.POSTDISTTXT);
-			result.POSTNR = this.StringvalueOrEmpty(info.POSTNR);
-			result.VEJKOD = this.StringvalueOrEmpty(info.VEJKOD);
-			result.VEJNAVN = this.StringvalueOrEmpty(info.VEJNAVN);
-			result.ADR_EFTERNVN = this.StringvalueOrEmpty(info.ADR_EFTERNVN);
-			result.ADR_FORNVN = this.StringvalueOrEmpty(info.ADR_FORNVN);
-			result.CONVN = this.StringvalueOrEmpty(info.CONVN);
-			result.ETAGE = this.StringvalueOrEmpty(info.ETAGE);
-			result.LINIE1 = this.StringvalueOrEmpty(info.LINIE1);
-			result.LINIE2 = this.StringvalueOrEmpty(info.LINIE2);
-			result.LINIE3 = this.StringvalueOrEmpty(info.LINIE3);
-			result.LINIE4 = this.StringvalueOrEmpty(info.LINIE4);
-			result.LINIE5 = this.StringvalueOrEmpty(info.LINIE5);
-			result.SIDEDOER = this.StringvalueOrEmpty(info.SIDEDOER);
-			result.BYGDENAVN = this.StringvalueOrEmpty(info.BYGDENAVN);
+			result.BNR = this.StringValueOrEmpty(info.BNR);
+			result.HUSNR = this.StringValueOrEmpty(info.HUSNR);
+			result.KOMKOD = this.StringValueOrEmpty(info.KOMKOD);
+			result.POSTDISTTXT = this.StringValueOrEmpty(info.POSTDISTTXT);
+			result.POSTNR = this.StringValueOrEmpty(info.POSTNR);
+			result.VEJKOD = this.StringValueOrEmpty(info.VEJKOD);
+			result.VEJNAVN = this.StringValueOrEmpty(info.VEJNAVN);
+			result.ADR_EFTERNVN = this.StringValueOrEmpty(info.ADR_EFTERNVN);
+			result.ADR_FORNVN = this.StringValueOrEmpty(info.ADR_FORNVN);
+			result.CONVN = this.StringValueOrEmpty(info.CONVN);
+			result.ETAGE = this.StringValueOrEmpty(info.ETAGE);
+			result.LINIE1 = this.StringValueOrEmpty(info.LINIE1);
+			result.LINIE2 = this.StringValueOrEmpty(info.LINIE2);
+			result.LINIE3 = this.StringValueOrEmpty(info.LINIE3);
+			result.LINIE4 = this.StringValueOrEmpty(info.LINIE4);
+			result.LINIE5 = this.StringValueOrEmpty(info.LINIE5);
+			result.SIDEDOER = this.StringValueOrEmpty(info.SIDEDOER);
+			result.BYGDENAVN = this.StringValueOrEmpty(info.BYGDENAVN);
 			return result;
 		}
 		  
@@ -84,7 +84,7 @@ namespace Jalmerel.Federation.IdentityProvider.CPRAddressInfoProviders {
         /// Whitespace-only values also become empty, so blank fields from the service are
         /// normalized.
         /// </summary>
-        private string StringvalueOrEmpty(string stringValue) {
+        private string StringValueOrEmpty(string stringValue) {
 		    if (!string.IsNullOrWhiteSpace(stringValue)) {
 		        return stringValue;
 		    }

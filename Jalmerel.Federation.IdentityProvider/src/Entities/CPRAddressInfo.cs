@@ -72,15 +72,15 @@ namespace Jalmerel.Federation.IdentityProvider.Entities {
 		/// </summary>
 		public string MunicipalityId {
 		    get {
-		        SortedList<string, string> municipalityNameIdMap = new SortedList<string, string>();
-                municipalityNameIdMap.Add("957", "{39E05DFF-24E0-4427-939F-A915805C6DE1}"); // Kommune Qeqqata - Qeqqata Kommunia
-                municipalityNameIdMap.Add("956", "{72E988FC-E3E9-4C71-94DB-BD197F7D4B9E}"); // Kommuneqarfik Sermersooq - Sermersooq Kommuneqarfik
-                municipalityNameIdMap.Add("955", "{6E5F2D89-81E3-4FAC-A0EE-5599E14800E7}"); // Kommuneqarfik Kujalleq - Qujalleq Kommuneqarfik
-                municipalityNameIdMap.Add("959", "{649FBD43-E47F-4C77-AF13-4BAE90F89FA7}"); // Qeqertalik Kommuneqarfik - Qeqertalik Kommunia
-                municipalityNameIdMap.Add("960", "{E278A224-C834-4AD6-9B7A-EDD3F114674B}"); // Avannaata Kommunia - Avannaata Kommunia
+		        SortedList<string, string> municipalityCodeIdMap = new SortedList<string, string>();
+                municipalityCodeIdMap.Add("957", "{39E05DFF-24E0-4427-939F-A915805C6DE1}"); // Kommune Qeqqata - Qeqqata Kommunia
+                municipalityCodeIdMap.Add("956", "{72E988FC-E3E9-4C71-94DB-BD197F7D4B9E}"); // Kommuneqarfik Sermersooq - Sermersooq Kommuneqarfik
+                municipalityCodeIdMap.Add("955", "{6E5F2D89-81E3-4FAC-A0EE-5599E14800E7}"); // Kommuneqarfik Kujalleq - Qujalleq Kommuneqarfik
+                municipalityCodeIdMap.Add("959", "{649FBD43-E47F-4C77-AF13-4BAE90F89FA7}"); // Qeqertalik Kommuneqarfik - Qeqertalik Kommunia
+                municipalityCodeIdMap.Add("960", "{E278A224-C834-4AD6-9B7A-EDD3F114674B}"); // Avannaata Kommunia - Avannaata Kommunia
 
-                if (!string.IsNullOrWhiteSpace(this.KOMKOD) && municipalityNameIdMap.ContainsKey(KOMKOD)) {
-                    return municipalityNameIdMap[KOMKOD];
+                if (!string.IsNullOrWhiteSpace(this.KOMKOD) && municipalityCodeIdMap.ContainsKey(KOMKOD)) {
+                    return municipalityCodeIdMap[KOMKOD];
                 }
 
                 return string.Empty;

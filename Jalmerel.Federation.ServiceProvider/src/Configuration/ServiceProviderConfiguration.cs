@@ -37,8 +37,8 @@ namespace Jalmerel.Federation.ServiceProvider.Configuration
 			get
 			{
 				System.Collections.Generic.List<string> referrers = new System.Collections.Generic.List<string>();
-				string[] temp = GetAppSetting("Security.Federation.AllowedReferrers", string.Empty).Split(new char[] { ',' });
-				foreach (string referrer in temp.Select(r => r.Trim()))
+				string[] configuredReferrers = GetAppSetting("Security.Federation.AllowedReferrers", string.Empty).Split(new char[] { ',' });
+				foreach (string referrer in configuredReferrers.Select(r => r.Trim()))
 				{
 					if(!string.IsNullOrEmpty(referrer) && !referrers.Contains(referrer)) referrers.Add(referrer);
 				}
@@ -47,12 +47,12 @@ namespace Jalmerel.Federation.ServiceProvider.Configuration
 		}
         protected string GetAppSetting(string key, string defaultValue)
         {
-            string tempValue = WebConfigurationManager.AppSettings.Get(key);
-            if (string.IsNullOrEmpty(tempValue))
+            string value = WebConfigurationManager.AppSettings.Get(key);
+            if (string.IsNullOrEmpty(value))
             {
                 return defaultValue;
             }
-            return tempValue;
+            return value;
         }
     }
 }

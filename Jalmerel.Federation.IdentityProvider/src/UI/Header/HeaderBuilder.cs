@@ -239,30 +239,30 @@ namespace Jalmerel.Federation.IdentityProvider.UI.Header
                                                     HttpContext.Current.Request.Url.Scheme,
                                                     HttpContext.Current.Request.Url.Host,
                                                     HttpContext.Current.Request.Url.AbsolutePath);
-            Dictionary<string, string> altReplacements = new Dictionary<string, string>();
-            altReplacements.Add("#currentLanguage#", CurrentLanguage);
-            altReplacements.Add("#currentMunicipality#", IdentityProviderContext.Instance.CurrentMunicipality);
-            altReplacements.Add("#portalUrl#", string.Format("{0}://{1}", (IdentityProviderContext.Instance.PortalConfiguration.HttpsEnabled) ? "https" : "http", IdentityProviderContext.Instance.PortalConfiguration.FederationPortalHostname));
-            altReplacements.Add("#currentLocalPage#", currentLocalPage);
-            altReplacements.Add("#currentLocalPageAbsoluteAndUrlEncoded#", HttpUtility.UrlEncode(currentLocalPage));
-            altReplacements.Add("#FederationLoginUrl#", IdentityProviderContext.Instance.PortalConfiguration.FederationLoginUrl);
-            altReplacements.Add("#loginlogouturl#", string.Format("{0}?{1}={2}",
+            Dictionary<string, string> replacements = new Dictionary<string, string>();
+            replacements.Add("#currentLanguage#", CurrentLanguage);
+            replacements.Add("#currentMunicipality#", IdentityProviderContext.Instance.CurrentMunicipality);
+            replacements.Add("#portalUrl#", string.Format("{0}://{1}", (IdentityProviderContext.Instance.PortalConfiguration.HttpsEnabled) ? "https" : "http", IdentityProviderContext.Instance.PortalConfiguration.FederationPortalHostname));
+            replacements.Add("#currentLocalPage#", currentLocalPage);
+            replacements.Add("#currentLocalPageAbsoluteAndUrlEncoded#", HttpUtility.UrlEncode(currentLocalPage));
+            replacements.Add("#FederationLoginUrl#", IdentityProviderContext.Instance.PortalConfiguration.FederationLoginUrl);
+            replacements.Add("#loginlogouturl#", string.Format("{0}?{1}={2}",
                             IdentityProviderContext.Instance.PortalConfiguration.FederationLoginUrl,
                             IdentityProviderContext.Instance.PortalConfiguration.LoginReturnUrlParam,
                             HttpUtility.UrlEncode(HttpContext.Current.Request.Url.ToString())));
-            altReplacements.Add("#loginlogoutlabel#", (IdentityProviderContext.Instance.Users.CurrentUser.IsAuthenticated) ? GetTranslation(string.Format("btnLogout_{0}", CurrentLanguage.ToLower())) : GetTranslation(string.Format("btnLogin_{0}", CurrentLanguage.ToLower())));
-            altReplacements.Add("#isloggedinclass#", (IdentityProviderContext.Instance.Users.CurrentUser.IsAuthenticated) ? "loggedin" : string.Empty);
+            replacements.Add("#loginlogoutlabel#", (IdentityProviderContext.Instance.Users.CurrentUser.IsAuthenticated) ? GetTranslation(string.Format("btnLogout_{0}", CurrentLanguage.ToLower())) : GetTranslation(string.Format("btnLogin_{0}", CurrentLanguage.ToLower())));
+            replacements.Add("#isloggedinclass#", (IdentityProviderContext.Instance.Users.CurrentUser.IsAuthenticated) ? "loggedin" : string.Empty);
             string returnUrlInQueryString = HttpContext.Current.Request["returnurl"];
-            altReplacements.Add("#returnurl#", string.IsNullOrWhiteSpace(returnUrlInQueryString) ? string.Empty : HttpUtility.UrlEncode(returnUrlInQueryString));
+            replacements.Add("#returnurl#", string.IsNullOrWhiteSpace(returnUrlInQueryString) ? string.Empty : HttpUtility.UrlEncode(returnUrlInQueryString));
 
             foreach (var translation in Translations.Where(t => t.Key.EndsWith(CurrentLanguage.ToLower())))
             {
-                altReplacements.Add(string.Format("#translation_{0}#", translation.Key.Replace("_" + CurrentLanguage.ToLower(), string.Empty)), translation.Value);
+                replacements.Add(string.Format("#translation_{0}#", translation.Key.Replace("_" + CurrentLanguage.ToLower(), string.Empty)), translation.Value);
             }
 
-            foreach (KeyValuePair<string, string> altReplacement in altReplacements)
+            foreach (KeyValuePair<string, string> replacement in replacements)
             {
-                headerContent = headerContent.Replace(altReplacement.Key, altReplacement.Value);
+                headerContent = headerContent.Replace(replacement.Key, replacement.Value);
             }
 
             // Setting active replacements for languages

@@ -30,7 +30,7 @@ namespace Jalmerel.Federation.ServiceProvider.UI.Webcontrols.Diagnostics
         /// <summary>
         /// Summary for build folder file array
         /// </summary>
-        private static SortedList<string, string> CurrenBuildFolderFiles = null;
+        private static SortedList<string, string> CurrentBuildFolderFiles = null;
 
         /// <summary>
         /// Guards the static cache shared by every Status instance in the application domain.
@@ -140,26 +140,26 @@ namespace Jalmerel.Federation.ServiceProvider.UI.Webcontrols.Diagnostics
             var statusvalue = "Success";
 
 
-            var expectionFromQs = HttpUtility.ParseQueryString(BuildFolderFilesAsQs);
+            var expectedFromQs = HttpUtility.ParseQueryString(BuildFolderFilesAsQs);
 
             // Scanned once and cached statically; without the watcher the cache is not reset until
             // the application restarts.
             SortedList<string, string> currentBuildFolderFiles;
             lock (currentBuildFolderFilesLock)
             {
-                if (CurrenBuildFolderFiles == null)
+                if (CurrentBuildFolderFiles == null)
                 {
-                    CurrenBuildFolderFiles = GetCurrentBuildFolderFiles();
+                    CurrentBuildFolderFiles = GetCurrentBuildFolderFiles();
                 }
-                currentBuildFolderFiles = CurrenBuildFolderFiles;
+                currentBuildFolderFiles = CurrentBuildFolderFiles;
             }
 
-            foreach (var expectedFileName in expectionFromQs.AllKeys)
+            foreach (var expectedFileName in expectedFromQs.AllKeys)
             {
                 // The list taken under the lock is read, so a watcher event that resets the field
                 // while this loop is running does not affect it.
                 var inCurrent = currentBuildFolderFiles.ContainsKey(expectedFileName);
-                var isExpectedLength = inCurrent && currentBuildFolderFiles[expectedFileName].Equals(expectionFromQs[expectedFileName]);
+                var isExpectedLength = inCurrent && currentBuildFolderFiles[expectedFileName].Equals(expectedFromQs[expectedFileName]);
 
                 // Every mismatch is logged, but the status stays a single "Failed" entry.
                 if(!(inCurrent && isExpectedLength))
@@ -167,7 +167,7 @@ namespace Jalmerel.Federation.ServiceProvider.UI.Webcontrols.Diagnostics
                     //Mismatch
                     statusvalue = "Failed";
 
-                    LogManager.Instance.Error(string.Format("APIStatus-BuildFolderFileInvalid: {0} [{1}]",expectedFileName, inCurrent ? string.Format("{0} != {1}", currentBuildFolderFiles[expectedFileName], expectionFromQs[expectedFileName]) : "NotFound"), this);
+                    LogManager.Instance.Error(string.Format("APIStatus-BuildFolderFileInvalid: {0} [{1}]",expectedFileName, inCurrent ? string.Format("{0} != {1}", currentBuildFolderFiles[expectedFileName], expectedFromQs[expectedFileName]) : "NotFound"), this);
                 }
             }
             statusList.Add(statuskey, statusvalue);
@@ -227,7 +227,7 @@ namespace Jalmerel.Federation.ServiceProvider.UI.Webcontrols.Diagnostics
             //If the file is deleted, reset and start over
             lock (currentBuildFolderFilesLock)
             {
-                CurrenBuildFolderFiles = null;
+                CurrentBuildFolderFiles = null;
             }
         }
 
@@ -236,7 +236,7 @@ namespace Jalmerel.Federation.ServiceProvider.UI.Webcontrols.Diagnostics
             //If the file is created, reset and start over
             lock (currentBuildFolderFilesLock)
             {
-                CurrenBuildFolderFiles = null;
+                CurrentBuildFolderFiles = null;
             }
         }
 
@@ -245,7 +245,7 @@ namespace Jalmerel.Federation.ServiceProvider.UI.Webcontrols.Diagnostics
             //If the file is changed, reset and start over
             lock (currentBuildFolderFilesLock)
             {
-                CurrenBuildFolderFiles = null;
+                CurrentBuildFolderFiles = null;
             }
         }
 
