@@ -19,8 +19,7 @@ namespace Jalmerel.Federation.IdentityProvider.Context {
         /// behaviour.
         /// </summary>
         protected override PortalRessourcesConfiguration GetPortalRessourcesConfiguration() {
-            var resConfig = new PortalRessourcesConfiguration(this, 2);
-            return resConfig;
+            return new PortalRessourcesConfiguration(this, 2);
         }
 	}
 }

@@ -79,7 +79,6 @@ namespace Jalmerel.Federation.IdentityProvider.Context {
 
         public FederationUser GetAnonymusUser() {
             var user = new FederationUser();
-            user = new FederationUser();
             user.Name = "Anonymus";
             user.IsAuthenticated = false;
             user.CPR = string.Empty;

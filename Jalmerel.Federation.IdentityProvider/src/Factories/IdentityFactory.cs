@@ -73,9 +73,8 @@ namespace Jalmerel.Federation.IdentityProvider.Factories
 
         public FederationUser GetUser(string token)
         {
-            FederationUser user = null;
             // The cache is checked first; the provider is asked only on a miss.
-            user = (FederationUser)CacheUtil.GetCache(token, CacheUtil.CacheScope.Application);
+            FederationUser user = (FederationUser)CacheUtil.GetCache(token, CacheUtil.CacheScope.Application);
 
             // User was in the cache, return it.
             if (user != null)

@@ -107,8 +107,7 @@ namespace Jalmerel.Federation.IdentityProvider.Services
                 var x509ClaimSet = set as System.IdentityModel.Claims.X509CertificateClaimSet;
                 if (x509ClaimSet != null)
                 {
-                    X509Certificate2 receivedCertificate = x509ClaimSet.X509Certificate;
-                    return receivedCertificate;
+                    return x509ClaimSet.X509Certificate;
                 }
             }
             return null;

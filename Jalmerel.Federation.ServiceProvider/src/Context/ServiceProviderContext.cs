@@ -61,12 +61,10 @@ namespace Jalmerel.Federation.ServiceProvider.Context
         }
         protected override Jalmerel.Federation.Configuration.PortalRessourcesConfiguration GetPortalRessourcesConfiguration()
         {
-            Jalmerel.Federation.Configuration.PortalRessourcesConfiguration ressources = new Jalmerel.Federation.Configuration.PortalRessourcesConfiguration();
             using (IdentityServiceClient ic = new IdentityServiceClient())
             {
-                ressources = ic.GetRessourcesConfiguration();
+                return ic.GetRessourcesConfiguration();
             }
-            return ressources;
         }
 		private EmbedContext embed = null;
 		private ServiceProviderConfiguration serviceConfiguration = null;

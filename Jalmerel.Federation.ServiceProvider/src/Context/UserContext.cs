@@ -117,8 +117,7 @@ namespace Jalmerel.Federation.ServiceProvider.Context
 		}
 		private static FIS.FederationUser GetAnonymousUser()
 		{
-			FIS.FederationUser user = new FIS.FederationUser() { Name = "Anonymus", IsAuthenticated = false, CPR = string.Empty };
-			return user;
+			return new FIS.FederationUser() { Name = "Anonymus", IsAuthenticated = false, CPR = string.Empty };
 		}
 		private static void UpdateFederationCookie(string value, DateTime expires,HttpContext ctx)
 		{

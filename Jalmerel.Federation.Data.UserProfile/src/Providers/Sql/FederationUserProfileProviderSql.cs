@@ -19,7 +19,7 @@ namespace Jalmerel.Federation.Data.UserProfile.Providers.Sql
         /// <returns>Profile if found else null</returns>
         public FederationUserProfile GetProfileFromPid(string externalPid)
         {
-            FederationUserProfileData userData = new FederationUserProfileData();
+            FederationUserProfileData userData = null;
             using (FederationUserProfileDataEntityClient context = new FederationUserProfileDataEntityClient())
             {
                 // Runs as a database query, so how the string is compared, including case, depends
@@ -37,8 +37,7 @@ namespace Jalmerel.Federation.Data.UserProfile.Providers.Sql
 
         public FederationUserProfile CreateProfileFromPid(string externalPid)
         {
-            
-            FederationUserProfileData userData = new FederationUserProfileData();
+            FederationUserProfileData userData = null;
             try
             {
                 using (FederationUserProfileDataEntityClient context = new FederationUserProfileDataEntityClient())
@@ -71,9 +70,7 @@ namespace Jalmerel.Federation.Data.UserProfile.Providers.Sql
                 throw;
             }
 
-            FederationUserProfile profile = ConvertDataToProfile(userData);
-
-            return profile;
+            return ConvertDataToProfile(userData);
         }
 
         public FederationUserProfile GetOrCreateProfileFromPid(string externalPid)

@@ -104,8 +104,7 @@ namespace Jalmerel.Federation.IdentityProvider.UI.Header
             {
                 return string.Format("<h2>Error: Header Template file with the path: \"{0}\" could not be found (you can also use the app-setting \"IdentityProvider.HeaderBuilder.HeaderTemplatePath\" to define a custom path)</h2>", templatePath);
             }
-            var headerTemplate = File.ReadAllText(templatePath, Encoding.UTF8);
-            return headerTemplate;
+            return File.ReadAllText(templatePath, Encoding.UTF8);
         }
 
         private string TranslationXmlPath
@@ -266,12 +265,12 @@ namespace Jalmerel.Federation.IdentityProvider.UI.Header
             }
 
             // Setting active replacements for languages
-            Regex regex = new Regex(string.Format(@"#languageActive\[(?<language>[^\|]+)\|(?<activereplacement>[^\]]+)\]#"));
-            headerContent = regex.Replace(headerContent, new MatchEvaluator(languageMatchEvaluator));
+            Regex regex = new Regex(@"#languageActive\[(?<language>[^\|]+)\|(?<activereplacement>[^\]]+)\]#");
+            headerContent = regex.Replace(headerContent, languageMatchEvaluator);
 
             // Setting active replacements for municipalities
-            regex = new Regex(string.Format(@"#municipalityActive\[(?<municipality>[^\|]+)\|(?<activereplacement>[^\]]+)\]#"));
-            headerContent = regex.Replace(headerContent, new MatchEvaluator(municipalityMatchEvaluator));
+            regex = new Regex(@"#municipalityActive\[(?<municipality>[^\|]+)\|(?<activereplacement>[^\]]+)\]#");
+            headerContent = regex.Replace(headerContent, municipalityMatchEvaluator);
 
             return headerContent;
         }

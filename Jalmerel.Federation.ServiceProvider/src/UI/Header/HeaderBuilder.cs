@@ -331,13 +331,13 @@ namespace Jalmerel.Federation.ServiceProvider.UI.Header
 
             // Matches #languageActive[code|text]#; the text is kept only when code equals the
             // current language exactly, including case, otherwise the marker is removed.
-            var languageHtmlRegex = new Regex(string.Format(@"#languageActive\[(?<language>[^\|]+)\|(?<activereplacement>[^\]]+)\]#"), RegexOptions.None);
+            var languageHtmlRegex = new Regex(@"#languageActive\[(?<language>[^\|]+)\|(?<activereplacement>[^\]]+)\]#", RegexOptions.None);
             html = languageHtmlRegex.Replace(html, languageMatchEvaluator);
 
 
             // Same pattern for #municipalityActive[name|text]#, compared with the context's
             // current municipality.
-            var municipalityHtmlRegex = new Regex(string.Format(@"#municipalityActive\[(?<municipality>[^\|]+)\|(?<activereplacement>[^\]]+)\]#"), RegexOptions.None);
+            var municipalityHtmlRegex = new Regex(@"#municipalityActive\[(?<municipality>[^\|]+)\|(?<activereplacement>[^\]]+)\]#", RegexOptions.None);
             html = municipalityHtmlRegex.Replace(html, municipalityMatchEvaluator);
 
 

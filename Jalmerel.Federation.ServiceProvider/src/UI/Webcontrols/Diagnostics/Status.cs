@@ -52,7 +52,7 @@ namespace Jalmerel.Federation.ServiceProvider.UI.Webcontrols.Diagnostics
         {
             get
             {
-                return enableFileWatcher > 0 ? true : false;
+                return enableFileWatcher > 0;
             }
             set
             {
