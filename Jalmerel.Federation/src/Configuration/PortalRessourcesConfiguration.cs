@@ -10,12 +10,6 @@ namespace Jalmerel.Federation.Configuration
     [Serializable]
     public class PortalRessourcesConfiguration
     {
-        public PortalRessourcesConfiguration()
-        {
-            Javascripts = string.Empty;
-            Stylesheets = string.Empty;
-        }
-
         /// <summary>
         /// Tags for the portal host of the context; the version is part of each resource's URL
         /// </summary>
